@@ -1,6 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using MathNet.Numerics.Distributions;
+using MyMCMC;
+using rnp2to191;
 
 namespace EstPolychoric
 {
@@ -68,6 +74,148 @@ namespace EstPolychoric
                 s = 1 / ((0.3 - acpt_r) * 9 / 0.3 + 1);
             }
             return s;
+        }
+
+        private void buttonGo_Click(object sender, EventArgs e)
+        {
+            openFileDialog1.FileName = "";
+            if (openFileDialog1.ShowDialog() == DialogResult.Cancel) return;
+            saveFileDialog1.FileName = "";
+            if (saveFileDialog1.ShowDialog() == DialogResult.Cancel) return;
+            Estimate(openFileDialog1.FileName, saveFileDialog1.FileName);
+        }
+
+        /// <summary>
+        /// Reads the data file: a title up to the first line that starts with '/', then one record
+        /// "X Y" a line, categories counted from 1, up to the next '/' line or the end of the file.
+        /// Fills N, X, Y, Kx, Ky, the table Nkh and the thresholds Cx and Cy.
+        /// </summary>
+        internal unsafe MCMCPolyChoric ReadData(string fname)
+        {
+            List<int> lx = new List<int>();
+            List<int> ly = new List<int>();
+            string input;
+            fin = new StreamReader(fname);
+            SeekSlash();
+            while ((input = fin.ReadLine()) != null && (input.Length <= 0 || input[0] != '/'))
+            {
+                if (SeekStr(input, 0).Length <= 0) continue;
+                lx.Add(int.Parse(SeekStr(input, 0)));
+                ly.Add(int.Parse(SeekStr(input, 1)));
+            }
+            fin.Close();
+            MCMCPolyChoric mc = new MCMCPolyChoric();
+            int i, k;
+            mc.N = lx.Count;
+            mc.Kx = lx.Max();
+            mc.Ky = ly.Max();
+            mc.X = (int*)Globals.malloc(mc.N * sizeof(int));
+            mc.Y = (int*)Globals.malloc(mc.N * sizeof(int));
+            mc.Nkh = (int**)Globals.malloc(mc.Kx * sizeof(int*));
+            for (k = 0; k < mc.Kx; k++)
+            {
+                mc.Nkh[k] = (int*)Globals.malloc(mc.Ky * sizeof(int));
+                for (i = 0; i < mc.Ky; i++) mc.Nkh[k][i] = 0;
+            }
+            for (i = 0; i < mc.N; i++)
+            {
+                mc.X[i] = lx[i];
+                mc.Y[i] = ly[i];
+                mc.Nkh[lx[i] - 1][ly[i] - 1]++;
+            }
+            mc.Cx = Thresholds(mc.X, mc.N, mc.Kx);
+            mc.Cy = Thresholds(mc.Y, mc.N, mc.Ky);
+            return mc;
+        }
+
+        /// <summary>
+        /// K + 1 thresholds: -inf, the normal quantiles of the cumulative proportions of the
+        /// categories 1..K-1, +inf.
+        /// </summary>
+        private unsafe double* Thresholds(int* V, int n, int K)
+        {
+            double* C = (double*)Globals.malloc((K + 1) * sizeof(double));
+            int i, k, cnt;
+            C[0] = double.NegativeInfinity;
+            C[K] = double.PositiveInfinity;
+            for (k = 1; k < K; k++)
+            {
+                cnt = 0;
+                for (i = 0; i < n; i++) if (V[i] <= k) cnt++;
+                C[k] = Normal.InvCDF(0, 1, cnt / (double)n);
+            }
+            return C;
+        }
+
+        /// <summary>
+        /// The estimate: tunes sgm_rho, runs the main chain, writes the results to outName and
+        /// shows rho's posterior in Distri_r.
+        /// </summary>
+        internal unsafe void Estimate(string inName, string outName)
+        {
+            int k, h, ck, run;
+            string str;
+            using (MCMCPolyChoric mc = ReadData(inName))
+            {
+                StreamWriter fout = new StreamWriter(outName);
+                fout.WriteLine("Data file = " + inName);
+                fout.WriteLine("N = " + mc.N + ", Kx = " + mc.Kx + ", Ky = " + mc.Ky);
+                for (k = 0; k < mc.Kx; k++)
+                {
+                    str = "";
+                    for (h = 0; h < mc.Ky; h++) str += " " + mc.Nkh[k][h];
+                    fout.WriteLine(str);
+                }
+                str = "Cx =";
+                for (k = 1; k < mc.Kx; k++) str += " " + mc.Cx[k];
+                fout.WriteLine(str);
+                str = "Cy =";
+                for (h = 1; h < mc.Ky; h++) str += " " + mc.Cy[h];
+                fout.WriteLine(str);
+
+                mc.rn = (RNP2to191*)Globals.malloc(sizeof(RNP2to191));
+                mc.rn->Init();
+                mc.rho = (double*)Globals.malloc((10000 + 1) * sizeof(double));
+                mc.rho[0] = 0;
+                mc.sgm_rho = 0.1;
+                // Tuning runs of 1000 steps, each from where the last one ended, until the
+                // acceptance rate is within [0.3, 0.5], at most 20 runs.
+                mc.NSimu = 1000;
+                run = 0;
+                do
+                {
+                    mc.hstr = "Tuning " + (run + 1);
+                    mc.cnt_rho = 0;
+                    mc.do_mcmc();
+                    mc.rho[0] = mc.rho[mc.NSimu];
+                    ck = 0;
+                    mc.sgm_rho *= scale_sgm(mc.cnt_rho / (double)mc.NSimu, &ck);
+                } while (ck > 0 && ++run < 20);
+                mc.hstr = "Main";
+                mc.cnt_rho = 0;
+                mc.NSimu = 10000;
+                mc.do_mcmc();
+                fout.WriteLine("sgm_rho = " + mc.sgm_rho);
+                fout.WriteLine("Acceptance rate = " + mc.cnt_rho / (double)mc.NSimu);
+
+                Globals.n_rho_sorted = mc.NSimu + 1;
+                double[] sorted = new double[Globals.n_rho_sorted];
+                Marshal.Copy((IntPtr)mc.rho, sorted, 0, Globals.n_rho_sorted);
+                Array.Sort(sorted);
+                Globals.rho_sorted = (double*)Globals.malloc(Globals.n_rho_sorted * sizeof(double));
+                Marshal.Copy(sorted, 0, (IntPtr)Globals.rho_sorted, Globals.n_rho_sorted);
+                fout.WriteLine("Rho_Mean = " + sorted.Average());
+                fout.WriteLine("Rho_Median = " + sorted[Globals.n_rho_sorted / 2]);
+
+                using (Distri_r dr = new Distri_r())
+                {
+                    dr.SetFout(fout);
+                    dr.ShowDialog();
+                }
+                fout.Close();
+                Globals.delete_array(Globals.rho_sorted);
+                Globals.rho_sorted = null;
+            }
         }
 
         private void buttonClose_Click(object sender, EventArgs e)
