@@ -340,7 +340,7 @@ namespace EstPolychoric
             saveFileDialog1.Filter = "Bitmap File (*.bmp)|*.bmp";
             if (saveFileDialog1.ShowDialog() != DialogResult.Cancel)
             {
-                pictureBox1.Image.Save(saveFileDialog1.FileName);
+                pictureBox1.Image.Save(saveFileDialog1.FileName, System.Drawing.Imaging.ImageFormat.Bmp);
                 MessageBox.Show(saveFileDialog1.FileName + " was saved.");
             }
         }
