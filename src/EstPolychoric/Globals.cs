@@ -27,7 +27,7 @@ namespace EstPolychoric
 
         public static void delete_array(void* p)
         {
-            Marshal.FreeHGlobal((IntPtr)p);
+            delete(p);
         }
 
         public static double DoRndUni(RNP2to191* rn)

@@ -94,13 +94,14 @@ namespace EstPolychoric
         {
             List<int> lx = new List<int>();
             List<int> ly = new List<int>();
-            string input;
+            string input, sx;
             fin = new StreamReader(fname);
             SeekSlash();
             while ((input = fin.ReadLine()) != null && (input.Length <= 0 || input[0] != '/'))
             {
-                if (SeekStr(input, 0).Length <= 0) continue;
-                lx.Add(int.Parse(SeekStr(input, 0)));
+                sx = SeekStr(input, 0);
+                if (sx.Length <= 0) continue;
+                lx.Add(int.Parse(sx));
                 ly.Add(int.Parse(SeekStr(input, 1)));
             }
             fin.Close();
@@ -153,6 +154,7 @@ namespace EstPolychoric
         /// </summary>
         internal unsafe void Estimate(string inName, string outName)
         {
+            const int NMain = 10000;
             int k, h, ck, run;
             string str;
             using (MCMCPolyChoric mc = ReadData(inName))
@@ -175,7 +177,7 @@ namespace EstPolychoric
 
                 mc.rn = (RNP2to191*)Globals.malloc(sizeof(RNP2to191));
                 mc.rn->Init();
-                mc.rho = (double*)Globals.malloc((10000 + 1) * sizeof(double));
+                mc.rho = (double*)Globals.malloc((NMain + 1) * sizeof(double));
                 mc.rho[0] = 0;
                 mc.sgm_rho = 0.1;
                 // Tuning runs of 1000 steps, each from where the last one ended, until the
@@ -193,7 +195,7 @@ namespace EstPolychoric
                 } while (ck > 0 && ++run < 20);
                 mc.hstr = "Main";
                 mc.cnt_rho = 0;
-                mc.NSimu = 10000;
+                mc.NSimu = NMain;
                 mc.do_mcmc();
                 fout.WriteLine("sgm_rho = " + mc.sgm_rho);
                 fout.WriteLine("Acceptance rate = " + mc.cnt_rho / (double)mc.NSimu);
