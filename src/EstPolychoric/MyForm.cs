@@ -24,9 +24,8 @@ namespace EstPolychoric
             string input;
             do
             {
-                // At end of file ReadLine returns null, and input.Length then throws.
                 input = fin.ReadLine();
-            } while (input.Length <= 0 || input[0] != '/');
+            } while (input != null && (input.Length <= 0 || input[0] != '/'));
         }
 
         /// <summary>
@@ -88,7 +87,7 @@ namespace EstPolychoric
         /// <summary>
         /// Reads the data file: a title up to the first line that starts with '/', then one record
         /// "X Y" a line, categories counted from 1, up to the next '/' line or the end of the file.
-        /// Fills N, X, Y, Kx, Ky, the table Nkh and the thresholds Cx and Cy.
+        /// Fills N, X, Y, Kx, Ky, the table Nkh and the thresholds Cx and Cy; null if there is no record.
         /// </summary>
         internal unsafe MCMCPolyChoric ReadData(string fname)
         {
@@ -105,6 +104,7 @@ namespace EstPolychoric
                 ly.Add(int.Parse(SeekStr(input, 1)));
             }
             fin.Close();
+            if (lx.Count == 0) return null;
             MCMCPolyChoric mc = new MCMCPolyChoric();
             int i, k;
             mc.N = lx.Count;
@@ -159,6 +159,11 @@ namespace EstPolychoric
             string str;
             using (MCMCPolyChoric mc = ReadData(inName))
             {
+                if (mc == null)
+                {
+                    MessageBox.Show(inName + " has no records.");
+                    return;
+                }
                 StreamWriter fout = new StreamWriter(outName);
                 fout.WriteLine("Data file = " + inName);
                 fout.WriteLine("N = " + mc.N + ", Kx = " + mc.Kx + ", Ky = " + mc.Ky);

@@ -93,6 +93,9 @@ namespace EstPolychoric.Tests
                 {
                     Assert.Equal(2, mc.N);
                 }
+                // No '/' line: all is title, and there is no record.
+                File.WriteAllLines(path, new[] { "title", "1 1" });
+                Assert.Null(form.ReadData(path));
             }
         }
 
