@@ -34,7 +34,7 @@ namespace EstPolychoric
         /// </summary>
         private string SeekStr(string str, int pos)
         {
-            char[] delimiterChars = { ' ', '\t', ',', '\u8140', '/' };
+            char[] delimiterChars = { ' ', '\t', ',', '\u3000', '/' };
             string[] words = str.Split(delimiterChars);
             int p=-1;
 			int i;
