@@ -100,8 +100,12 @@ namespace EstPolychoric
             double ave;
             SizeF size;
             Pen pen;
-            // double.Parse throws on text that is not a number in the current culture.
-            double kw = double.Parse(textBox1.Text);
+            double kw;
+            if (!double.TryParse(textBox1.Text, out kw))
+            {
+                MessageBox.Show(textBox1.Text + " is not a number.");
+                return;
+            }
             fout.WriteLine();
             fout.WriteLine("GraphRho was called with kw = " +  kw);
             // rho_sorted must be sorted ascending with n_rho_sorted at least 1; the first and last
@@ -167,7 +171,9 @@ namespace EstPolychoric
             // Grid index back to a correlation, e.g. index 1000 on [-0.4, 0.7] gives 0.15.
             double rho_map = h_Mode * ((MaxSample - MinSample) / 2000) + MinSample;
             fout.WriteLine("Rho_MAP = " + rho_map);
+            Image old_image = pictureBox1.Image;
             pictureBox1.Image = new Bitmap(pictureBox1.Width, pictureBox1.Height);
+            if (old_image != null) old_image.Dispose();
             g = Graphics.FromImage(pictureBox1.Image);
 
             // clear the picture box
@@ -313,6 +319,7 @@ namespace EstPolychoric
 
                 Pen pen1 = new Pen(Color.Blue, 5);
                 g.DrawLine(pen1, pos_x((double)(qH - MinSample) / (MaxSample - MinSample)), pos_y(0.0), pos_x((double)(qL - MinSample) / (MaxSample - MinSample)), pos_y(0.0));
+                pen1.Dispose(); pen_red.Dispose(); sb.Dispose(); sb1.Dispose(); sb2.Dispose();
             }
             pen.Width = 3;
             pen.SetLineCap(System.Drawing.Drawing2D.LineCap.Round, System.Drawing.Drawing2D.LineCap.Round, System.Drawing.Drawing2D.DashCap.Round);
@@ -332,6 +339,8 @@ namespace EstPolychoric
                     pos_x(p1), pos_y(p2),
                     pos_x(p3), pos_y(p4));
             }
+            pen.Dispose(); font.Dispose(); g.Dispose();
+            Globals.delete_array(v_heap);
         }
 
         private void buttonSave_Click(object sender, EventArgs e)
