@@ -36,27 +36,27 @@ namespace MyMCMC
                 disp.Show();
                 disp.SetMsg(hstr);
                 disp.ShowMessage("do_mcmc started.");
-                double old_r, acpt_p, up_pai_r, old_pai_r, dum;
+                double cand_r, acpt_p, cur_pai_r, cand_pai_r, log_ratio;
                 int i;
                 for (i = 0; i < NSimu; i++)
                 {
                     // Progress is shown every 200 iterations.
-                    if (i - i / 200 * 200 == 0)
+                    if (i % 200 == 0)
                     {
                         disp.ShowMessage("\n" + i + "/" + NSimu);
                         Application.DoEvents();
                     }
-                    old_r = Globals.RNMAN2MY(rn, rho[i], sgm_rho);
-                    if (-1 < old_r && old_r < 1)
+                    cand_r = Globals.RNMAN2MY(rn, rho[i], sgm_rho);
+                    if (-1 < cand_r && cand_r < 1)
                     {
-                        old_pai_r = LProbAll(old_r);
-                        up_pai_r = LProbAll(rho[i]);
-                        // dum is the log of the probability ratio. Exp overflows to infinity just
-                        // above 709, so the cap keeps acpt_p finite.
-                        dum = old_pai_r - up_pai_r;
-                        if (dum < 709)
+                        cand_pai_r = LProbAll(cand_r);
+                        cur_pai_r = LProbAll(rho[i]);
+                        // log_ratio is the log of the probability ratio. Exp overflows to infinity
+                        // just above 709, so the cap keeps acpt_p finite.
+                        log_ratio = cand_pai_r - cur_pai_r;
+                        if (log_ratio < 709)
                         {
-                            acpt_p = Math.Exp(dum);
+                            acpt_p = Math.Exp(log_ratio);
                         }
                         else
                         {
@@ -71,7 +71,7 @@ namespace MyMCMC
                     }
                     if (Globals.DoRndUni(rn) < acpt_p)
                     {
-                        rho[i + 1] = old_r;
+                        rho[i + 1] = cand_r;
                         cnt_rho++;
                     }
                     else
