@@ -23,7 +23,7 @@ namespace EstPolychoric
         public int xu;
         public int yu;
 
-        public unsafe Distri_r()
+        public Distri_r()
         {
             InitializeComponent();
         }
@@ -167,9 +167,8 @@ namespace EstPolychoric
                     max_k = d;
                 }
             }
-            double h_Mode = n_Mode;
             // Grid index back to a correlation, e.g. index 1000 on [-0.4, 0.7] gives 0.15.
-            double rho_map = h_Mode * ((MaxSample - MinSample) / 2000) + MinSample;
+            double rho_map = n_Mode * ((MaxSample - MinSample) / 2000) + MinSample;
             fout.WriteLine("Rho_MAP = " + rho_map);
             Image old_image = pictureBox1.Image;
             pictureBox1.Image = new Bitmap(pictureBox1.Width, pictureBox1.Height);
@@ -184,23 +183,17 @@ namespace EstPolychoric
             ph = pictureBox1.Height; 
 
             // The axis box spans 5% to 95% of the width, and 85% up to 15% of the height.
-            x0 = (int)(((double)pw) * 0.05);
-            y0 = (int)(((double)ph) * 0.85);
-            xu = (int)(((double)pw) * 0.9);
-            yu = (int)(((double)ph) * 0.7);
+            x0 = (int)(pw * 0.05);
+            y0 = (int)(ph * 0.85);
+            xu = (int)(pw * 0.9);
+            yu = (int)(ph * 0.7);
 
             double q1, q2, q3;
             // Quartiles are taken at index floor(n·p) without interpolation, e.g. n = 1000 uses
             // entries 250, 500 and 750.
-            q1 = Globals.n_rho_sorted;
-            q1 = (int)(q1 * 0.25);
-            q1 = Globals.rho_sorted[(int)q1];
-            q2 = Globals.n_rho_sorted;
-            q2 = (int)(q2 * 0.5);
-            q2 = Globals.rho_sorted[(int)q2];
-            q3 = Globals.n_rho_sorted;
-            q3 = (int)(q3 * 0.75);
-            q3 = Globals.rho_sorted[(int)q3];
+            q1 = Globals.rho_sorted[(int)(Globals.n_rho_sorted * 0.25)];
+            q2 = Globals.rho_sorted[(int)(Globals.n_rho_sorted * 0.5)];
+            q3 = Globals.rho_sorted[(int)(Globals.n_rho_sorted * 0.75)];
             {
                 pen = new Pen(Color.Black, 2);
                 g.DrawRectangle(pen,
@@ -220,8 +213,8 @@ namespace EstPolychoric
 
                 double rlt_mean;
                 ave = 0;
-                int little_i;
-                for (little_i = 0; little_i < Globals.n_rho_sorted; little_i++) ave += Globals.rho_sorted[little_i];
+                int j;
+                for (j = 0; j < Globals.n_rho_sorted; j++) ave += Globals.rho_sorted[j];
                 rlt_mean = ave / Globals.n_rho_sorted;
 
                 Pen pen_red = new Pen(Color.Red, 2);
@@ -229,10 +222,8 @@ namespace EstPolychoric
                 g.DrawLine(pen_red, pos_x(d), pos_y(0.03), pos_x(d), pos_y(-0.03));
 
                 string str;
-                double ql;
-                ql = MinSample;
-                str = ql.ToString("F3");
-                font = new System.Drawing.Font("ＭＳ ゴシック",
+                str = MinSample.ToString("F3");
+                font = new Font("ＭＳ ゴシック",
                             pos_y(0.0) - pos_y(0.05),
                             GraphicsUnit.Pixel);
                 SolidBrush sb = new SolidBrush(Color.Black);
@@ -242,70 +233,56 @@ namespace EstPolychoric
                 g.DrawString(str, font, sb
                     , (float)(pos_x(0.0) - size.Width * 0.5), pos_y(-0.04)
                     );
-                double qu;
-                qu = MaxSample;
-                str = qu.ToString("F3");
+                str = MaxSample.ToString("F3");
                 size = g.MeasureString(str, font);
                 g.DrawString(str, font, sb
                     , (float)(pos_x(1.0) - size.Width * 0.5), pos_y(-0.04)
                     );
-                double qu1;
-                qu1 = q1;
-                str = qu1.ToString("F3");
+                str = q1.ToString("F3");
                 size = g.MeasureString(str, font);
                 g.DrawString(str, font, sb
                     , (float)(pos_x((q1 - MinSample) / (MaxSample - MinSample)) - size.Width * 0.5), pos_y(-0.04)
                     );
-                double qu2;
-                qu2 = rho_map;
-                str = qu2.ToString("F3") + "(MAP)";
+                str = rho_map.ToString("F3") + "(MAP)";
                 size = g.MeasureString(str, font);
                 g.DrawString(str, font, sb
                     , (float)(pos_x(n_Mode / 2000.0) - size.Width * 0.5), pos_y(0.04) - size.Height
                     );
-                double qu3;
-                qu3 = q2;
-                str = qu3.ToString("F3");
+                str = q2.ToString("F3");
                 size = g.MeasureString(str, font);
                 g.DrawString(str, font, sb
                     , (float)(pos_x((q2 - MinSample) / (MaxSample - MinSample)) - size.Width * 0.5), pos_y(-0.04) + size.Height
                     );
-                double qu4;
-                qu4 = q3;
-                str = qu4.ToString("F3");
+                str = q3.ToString("F3");
                 size = g.MeasureString(str, font);
                 g.DrawString(str, font, sb
-                    , (float)(pos_x(((double)q3 - MinSample) / (MaxSample - MinSample)) - size.Width * 0.5), pos_y(-0.04) + size.Height * 2
+                    , (float)(pos_x((q3 - MinSample) / (MaxSample - MinSample)) - size.Width * 0.5), pos_y(-0.04) + size.Height * 2
                     );
-                // The bounds are the entries at floor(0.025·n) and floor(0.975·n). qH holds the
-                // lower one and qL the upper, e.g. entries 25 and 975 for n = 1000.
+                // The bounds are the entries at floor(0.025·n) and floor(0.975·n), e.g. entries 25
+                // and 975 for n = 1000.
                 double qL, qH;
-                qH = Globals.n_rho_sorted;
-                qH = (int)(qH * 0.025);
-                qH = Globals.rho_sorted[(int)qH];
-                qL = Globals.n_rho_sorted;
-                qL = (int)(qL * 0.975);
-                qL = Globals.rho_sorted[(int)qL];
+                qL = Globals.rho_sorted[(int)(Globals.n_rho_sorted * 0.025)];
+                qH = Globals.rho_sorted[(int)(Globals.n_rho_sorted * 0.975)];
                 str = "95% HPD Intvl = [" +
-                    ((double)qH).ToString("F3") + ", "
-                    + ((double)qL).ToString("F3") + "]";
+                    qL.ToString("F3") + ", "
+                    + qH.ToString("F3") + "]";
                 size = g.MeasureString(str, font);
                 g.DrawString(str, font, sb
-                    , (float)(pos_x(0.5) - size.Width * 0.5), (float)(pos_y(1.0) - size.Height * 2)
+                    , (float)(pos_x(0.5) - size.Width * 0.5), pos_y(1.0) - size.Height * 2
                     );
                 SolidBrush sb1 = new SolidBrush(Color.Blue);
+                // L
+                str = qL.ToString("F3");
+                size = g.MeasureString(str, font);
+                g.DrawString(str, font, sb1
+                    , (float)(pos_x((qL - MinSample) / (MaxSample - MinSample)) - size.Width * 0.5), pos_y(-0.04) + size.Height
+                    );
+
                 // H
-                str = ((double)qH).ToString("F3");
+                str = qH.ToString("F3");
                 size = g.MeasureString(str, font);
                 g.DrawString(str, font, sb1
                     , (float)(pos_x((qH - MinSample) / (MaxSample - MinSample)) - size.Width * 0.5), pos_y(-0.04) + size.Height
-                    );
-
-                // L
-                str = ((double)qL).ToString("F3");
-                size = g.MeasureString(str, font);
-                g.DrawString(str, font, sb1
-                    , (float)(pos_x((double)(qL - MinSample) / (MaxSample - MinSample)) - size.Width * 0.5), pos_y(-0.04) + size.Height
                     );
                 SolidBrush sb2 = new SolidBrush(Color.Red);
                 str = rlt_mean.ToString("F3") + "(Mean)";
@@ -313,12 +290,12 @@ namespace EstPolychoric
                 // The mean label sits 2.5 text heights up so it clears the MAP label.
                 int s_h = (int)(size.Height * 2.5);
                 g.DrawString(str, font, sb2
-                    , (float)(pos_x(((double)rlt_mean - MinSample) / (MaxSample - MinSample)) - size.Width * 0.5)
-                    , (float)(pos_y(0.04) - s_h)
+                    , (float)(pos_x((rlt_mean - MinSample) / (MaxSample - MinSample)) - size.Width * 0.5)
+                    , pos_y(0.04) - s_h
                     );
 
                 Pen pen1 = new Pen(Color.Blue, 5);
-                g.DrawLine(pen1, pos_x((double)(qH - MinSample) / (MaxSample - MinSample)), pos_y(0.0), pos_x((double)(qL - MinSample) / (MaxSample - MinSample)), pos_y(0.0));
+                g.DrawLine(pen1, pos_x((qL - MinSample) / (MaxSample - MinSample)), pos_y(0.0), pos_x((qH - MinSample) / (MaxSample - MinSample)), pos_y(0.0));
                 pen1.Dispose(); pen_red.Dispose(); sb.Dispose(); sb1.Dispose(); sb2.Dispose();
             }
             pen.Width = 3;
