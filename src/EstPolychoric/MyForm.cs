@@ -12,7 +12,7 @@ namespace EstPolychoric
 {
     public partial class MyForm : Form
     {
-        public unsafe MyForm()
+        public MyForm()
         {
             InitializeComponent();
         }
@@ -40,7 +40,7 @@ namespace EstPolychoric
 			int i;
             int s;
             s = words.Length;
-            string dum="";
+            string word="";
 
             i = 0;
             while(true)
@@ -48,11 +48,11 @@ namespace EstPolychoric
                 if (words[i].Length > 0) p++;
                 i++;
                 if (p == pos) {
-                    dum = words[i - 1]; break;
+                    word = words[i - 1]; break;
                 }
                 if (i >= s) break;
             } 
-            return dum;
+            return word;
         }
 
         /// <summary>
