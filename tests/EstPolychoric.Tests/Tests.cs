@@ -14,7 +14,7 @@ namespace EstPolychoric.Tests
 {
     public class Tests
     {
-        // The table of shared/GAPS.md: X rows 1..3, Y columns 1..4, N = 150.
+        // An example table: X rows 1..3, Y columns 1..4, N = 150.
         static readonly int[,] table = { { 7, 19, 4, 1 }, { 6, 21, 29, 8 }, { 2, 11, 21, 21 } };
 
         static string TableFile()
